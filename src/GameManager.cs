@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
     public float spawnCount;                                // Public float used to limit the number of police spawns.
     public float maxSpawn = 8;                              // Public float used to define maximum number of police spawns.
     
-    public bl_MiniMap miniMap;                              // Public refference to miniMap behaviour.
+    public MiniMap miniMap;                                 // Public refference to miniMap behaviour.
     public List<GameObject> carToSteal;                     // Public List refference for carToSteal based on level.
     public List<Transform> stealSpawnPoints;                // Public List refference of spawn positions for carToSteal.
     public float stealTimer;                                // Public float used for carToSteal countdown.
@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
 
             vehicle.tag = ("Player");                               // Set tag to player
             currentTarget = vehicle;                                // Set current taget to players vehicle
-            miniMap.m_Target = vehicle;                             // Set player icon on minimap to vehicle
+            miniMap.target = vehicle;                                // Set player icon on minimap to vehicle
 
             // A new RaceCarScript is added on every entry. ExitVehicle destroys it, which keeps it
             // at one per vehicle.
@@ -392,7 +392,7 @@ public class GameManager : MonoBehaviour
 
         vehicle.tag = "Vehicle";                                // Set tag to vehicle
         currentTarget = player;                                 // Set current target to player
-        miniMap.m_Target = player;                              // Set vehicle minimap icon to players
+        miniMap.target = player;                                 // Set vehicle minimap icon to players
 
         Destroy(vehicle.GetComponent<RaceCarScript>());                                  // Destroy Race Script on Vehicle
 

@@ -286,6 +286,7 @@ public class Mission1 : MonoBehaviour {
 	//This starts missin aka starts a routine in frist update
 	public void StartMission () {
 		missionStarted = true;
+		mission1Stage = 1;
 		missionHeader.text = "White Van Man";
 		missionText.text = "Follow the Van";
 

@@ -75,9 +75,11 @@ public class Title : MonoBehaviour {
 	}
 	public void MissionsIn()
 	{
+		missionsPanelAnim.Play("MissionsIn");
 	}
 	public void MissionsOut()
 	{
+		missionsPanelAnim.Play("MissionsOut");
 	}
 	public void GraphicsLow()
 	{

@@ -23,6 +23,7 @@ public class VanScript : MonoBehaviour
         {
             Destroy(col.transform.gameObject);
             Mission1.vanEnd = true;
+            Level1Manager.vanEnd = true;
             Invoke("Kill", 1f);
         }
     }
