@@ -13,7 +13,7 @@ public static class Scenes
 {
     static readonly Dictionary<string, UnityEngine.Object> ui = new Dictionary<string, UnityEngine.Object>(StringComparer.OrdinalIgnoreCase);
     static readonly string[] shownAtStart = { "gamePanel", "playerControls", "playerControlsPanel", "playerCamButton", "missionPanel" };
-    public static readonly string[] Missions = { "Mission1", "Mission2", "Mission3", "Race1", "Race2", "Race3", "Race4" };
+    static readonly string[] Missions = { "Mission1", "Mission2", "Mission3", "Race1", "Race2", "Race3", "Race4" };
 
     /// <summary>Registers the levels in build order: 0 "Title", 1 the game.</summary>
     public static void Register()
@@ -45,7 +45,7 @@ public static class Scenes
     }
 
     /// <summary>Fills the unset UI fields, and panels and buttons, by their names, as the inspector would.</summary>
-    public static T Wire<T>(T script) where T : Component
+    static T Wire<T>(T script) where T : Component
     {
         foreach (FieldInfo f in script.GetType().GetFields())
         {

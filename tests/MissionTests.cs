@@ -83,7 +83,9 @@ public class MissionTests
         Assert.InRange(PlayerPrefs.GetFloat("Mission1Best"), 0, 1);
 
         m.yellowVan.position = new Vector3(9, 9, 9);
+        m.yellowVan.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().progressNum = 4;
         m.Reset();
+        Assert.Equal(0, m.yellowVan.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().progressNum);
         Assert.False(mission.activeSelf);
         Assert.Equal(new Vector3(0, 0, 40), m.yellowVan.position);
         Assert.Empty(Host.Errors);

@@ -84,7 +84,6 @@ namespace UnityEngine
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0; }
         public void SetTrigger(string name) { triggers.Add(name); }
         public void SetLayerWeight(int layerIndex, float weight) { weights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { return weights.TryGetValue(layerIndex, out float v) ? v : 0; }
         public void Play(string stateName) { lastState = stateName; }
     }
 

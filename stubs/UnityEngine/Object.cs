@@ -119,8 +119,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-
         public Vector3 position
         {
             get { return parentT == null ? localPos : parentT.position + parentT.rotation * localPos; }

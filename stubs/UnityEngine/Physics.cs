@@ -63,7 +63,6 @@ namespace UnityEngine
         public readonly GameObject gameObject;
         public Collision(GameObject other) { gameObject = other; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
     public struct RaycastHit
