@@ -85,7 +85,7 @@ public static class Scenes
     }
 
     /// <summary>A vehicle: kind and number, controller, body, seat, camera point, door and a trigger tagged "Vehicle".</summary>
-    public static GameObject Vehicle(string name, int vehicleNo, string kind, GameObject explosionPrefab, Vector3 position = default(Vector3))
+    static GameObject Vehicle(string name, int vehicleNo, string kind, GameObject explosionPrefab, Vector3 position = default(Vector3))
     {
         GameObject v = Obj(name, position, null, "Vehicle");
         Set(v.AddComponent<VehicleScript>(), s =>
@@ -112,7 +112,7 @@ public static class Scenes
     }
 
     /// <summary>Police, gang members and soldiers: health, a ragdoll, and a trigger a car can run into.</summary>
-    public static GameObject Enemy(string name, string tag, GameObject ragdollPrefab, Vector3 position = default(Vector3))
+    static GameObject Enemy(string name, string tag, GameObject ragdollPrefab, Vector3 position = default(Vector3))
     {
         GameObject e = Obj(name, position, null, tag);
         e.AddComponent<Animator>();

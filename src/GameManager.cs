@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
 
             vehicle.tag = ("Player");                               // Set tag to player
             currentTarget = vehicle;                                // Set current taget to players vehicle
-            miniMap.target = vehicle;                                // Set player icon on minimap to vehicle
+            miniMap.target = vehicle;                               // Set player icon on minimap to vehicle
 
             // A new RaceCarScript is added on every entry. ExitVehicle destroys it, which keeps it
             // at one per vehicle.
@@ -392,7 +392,7 @@ public class GameManager : MonoBehaviour
 
         vehicle.tag = "Vehicle";                                // Set tag to vehicle
         currentTarget = player;                                 // Set current target to player
-        miniMap.target = player;                                 // Set vehicle minimap icon to players
+        miniMap.target = player;                                // Set vehicle minimap icon to players
 
         Destroy(vehicle.GetComponent<RaceCarScript>());                                  // Destroy Race Script on Vehicle
 
