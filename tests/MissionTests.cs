@@ -11,7 +11,7 @@ public class MissionTests
         Play.Touch(game.player, "OnTriggerEnter", GameObject.Find(mission));
         Play.Get<MissionManager>("MissionManager").StartSelectedMission();
         Host.Frame();
-        return GameObject.Find(mission + "(Clone)") ?? Play.Get<MissionManager>("MissionManager").missions.Single(m => m.name == mission);
+        return Play.Get<MissionManager>("MissionManager").missions.Single(m => m.name == mission);
     }
 
     /// <summary>The player drives the starting hotrod, which carries RaceCarScript while driven.</summary>
