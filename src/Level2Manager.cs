@@ -56,6 +56,7 @@ public class Level2Manager : MonoBehaviour {
 		// The race allows 20 seconds in total.
 		raceTimer = 20;
 		wayPointCount = 0;
+		wayPointFail = false;
 		gameEnding = false;
 	}
 	
@@ -87,8 +88,6 @@ public class Level2Manager : MonoBehaviour {
 			GameOver ();	
 		}
 
-		// wayPointFail is static and not reset here, so it keeps its value across scene loads
-		// until something clears it.
 		if (wayPointFail) {
 			gameOverReason.text = "Did not get all waypoints. Try Again!";
 			GameOver ();

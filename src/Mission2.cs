@@ -45,13 +45,10 @@ public class Mission2 : MonoBehaviour {
 
 		timer = 0;
 	
-		// The best is overwritten with 0 on each start, so the HasKey branch always finds the key
-		// and the best shows 00:00.
-		PlayerPrefs.SetFloat ("Mission2Best", 0);
 
 		if (PlayerPrefs.HasKey ("Mission2Best") == false) {
 
-			PlayerPrefs.SetFloat ("Mission2Best", 10000);
+			PlayerPrefs.SetFloat ("Mission2Best", 0);
 			bestTime.text = "Best: --:--";
 		} else {
 

@@ -46,12 +46,11 @@ public class Mission3 : MonoBehaviour {
 
 		timer = 0;
 
-		// Shares the Mission2Best key with Mission2, and zeroes it on each start the same way.
-		PlayerPrefs.SetFloat ("Mission2Best", 0);
+		// Shares the Mission2Best key with Mission2.
 
 		if (PlayerPrefs.HasKey ("Mission2Best") == false) {
 
-			PlayerPrefs.SetFloat ("Mission2Best", 10000);
+			PlayerPrefs.SetFloat ("Mission2Best", 0);
 			bestTime.text = "Best: --:--";
 		} else {
 

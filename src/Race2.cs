@@ -70,9 +70,7 @@ public class Race2 : MonoBehaviour
         {
             if (finished == false)
             {
-                // The timer advances 50 times faster than real time, so both the displayed time
-                // and the saved best are in these scaled seconds.
-                timer += 50f * Time.deltaTime;
+                timer += 1f * Time.deltaTime;
                 TimeSpan timeSpan = TimeSpan.FromSeconds(timer);
                 string timer1 = string.Format("{0:00}:{1:00}", timeSpan.Minutes, timeSpan.Seconds);
                 time.text = timer1;

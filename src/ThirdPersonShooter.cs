@@ -170,9 +170,9 @@ public class ThirdPersonShooter : MonoBehaviour
 				}
 				
 				// `shooting` stays true until ResetShoot or ResetReload clears it, which sets the
-				// fire rate. Dry fire sounds only while reloading, and only when no earlier
-				// dry-fire object still exists.
-				if(shootButtonOn && !shooting)
+				// fire rate. No shot leaves an empty clip. Dry fire sounds only while reloading, and
+				// only when no earlier dry-fire object still exists.
+				if(shootButtonOn && !shooting && (weaponNo == 0 ? weapon1ClipAmmo : weapon2ClipAmmo) > 0)
 				{
 					shooting = true;
 					Shoot();

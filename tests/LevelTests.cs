@@ -85,6 +85,7 @@ public class LevelTests
         Assert.Equal(0, PlayerPrefs.GetInt("Money"));
 
         Play.Scene(Scenes.Level2);
+        Assert.False(Play.Shown("gameOverPanel"));
         int ads = Play.Ads;
         Host.Run(20);
         Assert.Equal("Out of time. Must go faster", Play.Text("gameOverReason"));

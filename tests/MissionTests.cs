@@ -119,7 +119,7 @@ public class MissionTests
         Play.Game();
         Mission2 m2 = Choose("Mission2").GetComponent<Mission2>();
         Assert.Equal("Cops Most Wanted", Play.Text("missionHeader"));
-        Assert.Equal("Best: 00:00", Play.Text("bestTime"));
+        Assert.Equal("Best: --:--", Play.Text("bestTime"));
         Host.Run(2);
         Assert.Equal("00:02", Play.Text("time"));
         Play.Get<GameManager>("GameManager").player.transform.position = new Vector3(3, 0, 3);
@@ -134,12 +134,15 @@ public class MissionTests
         Assert.False(m2.gameObject.activeSelf);
         Assert.Equal(0, m2.timer);
 
-        Play.Game();
+        float best = PlayerPrefs.GetFloat("Mission2Best");
+        Play.Game(() => PlayerPrefs.SetFloat("Mission2Best", best));
         Mission3 m3 = Choose("Mission3").GetComponent<Mission3>();
+        Assert.Equal("Best: 00:02", Play.Text("bestTime"));
         Host.Run(1);
         m3.player.GetComponent<DonePlayerHealth>().health = -1;
         Host.Frame();
         Assert.Equal("You Lasted: 00:01", Play.Text("missionCompleteText"));
+        Assert.Equal("Best Time: 00:02", Play.Text("endBestTime"));
         Assert.Equal("Mission Over", Play.Text("missionCompleteHeader"));
         Assert.Empty(Host.Errors);
     }
@@ -199,10 +202,10 @@ public class MissionTests
         GameObject car = Drive();
         PlayerPrefs.SetFloat("Race2Best", 30);
         Choose("Race2");
-        Host.Run(1);
+        Host.Run(31);
         Pass(car, "Race2Finish");
         Host.Frame();
-        Assert.Equal("Race Time: 00:51", Play.Text("missionCompleteText"));
+        Assert.Equal("Race Time: 00:31", Play.Text("missionCompleteText"));
         Assert.Equal("Best: 00:30", Play.Text("endBestTime"));
         Assert.Equal(0, Time.timeScale);
 
@@ -212,6 +215,6 @@ public class MissionTests
         Host.Run(1);
         Pass(car, "Race2Finish");
         Host.Frame();
-        Assert.Equal("Best: 00:51", Play.Text("endBestTime"));
+        Assert.Equal("Best: 00:01", Play.Text("endBestTime"));
     }
 }

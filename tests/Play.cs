@@ -36,7 +36,6 @@ static class Play
         Host.Errors.Clear();
         MissionManager.currentSelectdMission = null;
         Race1.finished = Race2.finished = Race3.finished = Race4.finished = false;
-        Level2Manager.wayPointFail = false;
         UnityEngine.Random.InitState(1);
     }
 

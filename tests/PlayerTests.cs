@@ -28,6 +28,14 @@ public class PlayerTests
         Assert.True(shooter.mainCamera.GetComponent<CameraShake>().Shaking);
         Assert.Equal("8/7", Play.Text("ammoText"));
         Assert.Empty(Host.Errors);
+
+        Host.Run(1);
+        shooter.weapon1ClipAmmo = 1;
+        shooter.weapon1StockAmmo = 3;
+        shooter.FireWeapon();
+        Host.Run(3);
+        Assert.Equal("3/0", Play.Text("ammoText"));
+        Assert.Equal(80, police.GetComponent<DoneEnemyHealth>().health);
     }
 
     [Fact]
