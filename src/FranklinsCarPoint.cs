@@ -34,6 +34,7 @@ public class FranklinsCarPoint : MonoBehaviour
         if(col.tag == "Vehicle")
         {
             currentVehicle = null;
+            diffuseButton.SetActive(false);
             RectTransform panel = franklinPanel.GetComponent<RectTransform>();
             Vector2 pSizeDelta = panel.sizeDelta;
             pSizeDelta.y = 0;
@@ -47,6 +48,7 @@ public class FranklinsCarPoint : MonoBehaviour
     public void ClosePanel()
     {
         currentVehicle = null;
+        diffuseButton.SetActive(false);
         RectTransform panel = franklinPanel.GetComponent<RectTransform>();
         Vector2 pSizeDelta = panel.sizeDelta;
         pSizeDelta.y = 0;

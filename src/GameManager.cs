@@ -892,14 +892,14 @@ public class GameManager : MonoBehaviour
     void CarBombGo()
     {
         // The car at the car point takes the blast if there is one. Otherwise the current target's
-        // root takes it, and that root must have a VehicleScript.
+        // root takes it when that is a vehicle; a player on foot only sees the countdown stop.
         if (franklinsCarPoint.currentVehicle)
         {
             // 100000 damage is far above any health value set in this file, so the vehicle is
             // destroyed in one hit.
             franklinsCarPoint.currentVehicle.transform.root.gameObject.GetComponent<VehicleScript>().TakeDamage(this.gameObject, 100000, "Grenade");
         }
-        else if (currentTarget)
+        else if (currentTarget && currentTarget.transform.root.gameObject.GetComponent<VehicleScript>())
         {
             currentTarget.transform.root.gameObject.GetComponent<VehicleScript>().TakeDamage(this.gameObject, 100000, "Grenade");
         }

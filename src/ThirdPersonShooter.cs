@@ -361,21 +361,22 @@ public class ThirdPersonShooter : MonoBehaviour
 		anim.SetLayerWeight(1,1);
 		if(weaponToReload == 1)
 		{
-			// The clip refills only when stock holds at least one full clip. For example, stock 20
-			// and clip 3 becomes stock 15 and clip 8. With stock below 8, the clip is left
-			// unchanged.
-			if(weapon1StockAmmo >= weapon1ClipSize && weapon1StockAmmo > 0)
+			// The clip fills from stock up to its size. For example, stock 20 and clip 3 becomes
+			// stock 15 and clip 8, and stock 3 and clip 0 becomes stock 0 and clip 3.
+			if(weapon1StockAmmo > 0)
 			{
-				weapon1StockAmmo -= weapon1ClipSize - weapon1ClipAmmo;
-				weapon1ClipAmmo = weapon1ClipSize;
+				int rounds = Mathf.Min(weapon1StockAmmo, weapon1ClipSize - weapon1ClipAmmo);
+				weapon1StockAmmo -= rounds;
+				weapon1ClipAmmo += rounds;
 			}
 		}
 		else if(weaponToReload == 2)
 		{
-			if(weapon2StockAmmo >= weapon2ClipSize && weapon2StockAmmo > 0)
+			if(weapon2StockAmmo > 0)
 			{
-				weapon2StockAmmo -= weapon2ClipSize - weapon2ClipAmmo;
-				weapon2ClipAmmo = weapon2ClipSize;
+				int rounds = Mathf.Min(weapon2StockAmmo, weapon2ClipSize - weapon2ClipAmmo);
+				weapon2StockAmmo -= rounds;
+				weapon2ClipAmmo += rounds;
 			}
 		}
 
@@ -475,9 +476,8 @@ public class ThirdPersonShooter : MonoBehaviour
 			{
 				if(col.transform.parent.CompareTag("Vehicle"))
 				{
-					// Only world-space z velocity counts. A car moving faster than 1 along +z
-					// deals 500 damage; motion along -z or x deals none.
-					float velocity = col.transform.root.gameObject.GetComponent<Rigidbody>().velocity.z;
+					// A car moving faster than 1 in any direction deals 500 damage.
+					float velocity = col.transform.root.gameObject.GetComponent<Rigidbody>().velocity.magnitude;
 					if(velocity > 1)
 					{
 						playerHealth.TakeDamage(500,true);	

@@ -34,8 +34,10 @@ public class PlayerTests
         shooter.weapon1StockAmmo = 3;
         shooter.FireWeapon();
         Host.Run(3);
-        Assert.Equal("3/0", Play.Text("ammoText"));
-        Assert.Equal(80, police.GetComponent<DoneEnemyHealth>().health);
+        Assert.Equal("0/0", Play.Text("ammoText"));
+        Assert.Equal(50, police.GetComponent<DoneEnemyHealth>().health);
+        Host.Run(3);
+        Assert.Equal(50, police.GetComponent<DoneEnemyHealth>().health);
     }
 
     [Fact]
@@ -147,10 +149,10 @@ public class PlayerTests
         Assert.Single(Host.FindAll("MoneySound(Clone)"));
 
         GameObject car = game.startingHotrod;
-        car.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0.9f);
+        car.GetComponent<Rigidbody>().velocity = new Vector3(0.6f, 0, 0.7f);
         Play.Touch(shooter.gameObject, "OnTriggerEnter", Play.Trigger(car));
         Assert.Equal(100, game.playerHealth.health);
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
+        car.GetComponent<Rigidbody>().velocity = new Vector3(-2, 0, 0);
         Play.Touch(shooter.gameObject, "OnTriggerEnter", Play.Trigger(car));
         Assert.Equal(-400, game.playerHealth.health);
 

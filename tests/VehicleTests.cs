@@ -87,6 +87,7 @@ public class VehicleTests
         Host.Frame();
         Assert.Equal("3100", Play.Text("moneyText"));
         Assert.False(van);
+        Assert.False(Play.Shown("diffuseButton"));
         Assert.Equal(0, game.franklinsCarPoint.franklinPanel.sizeDelta.y);
         Assert.Equal(1, PlayerPrefs.GetInt("StartingMissionsProgress"));
         GameObject hotrod = GameObject.Find("Hotrod(Clone)");
@@ -102,6 +103,10 @@ public class VehicleTests
         GameObject carPoint = game.franklinsCarPoint.gameObject;
         Play.Touch(carPoint, "OnTriggerStay", Play.Trigger(GameObject.Find("Hotrod(Clone)")));
         Assert.Equal(0, game.franklinsCarPoint.franklinPanel.sizeDelta.y);
+        GameObject trapped = Play.Spawn(game.vehicles[1], carPoint.transform.position);
+        trapped.GetComponent<VehicleScript>().boobyTrapped = true;
+        Play.Touch(carPoint, "OnTriggerStay", Play.Trigger(trapped));
+        Play.Touch(carPoint, "OnTriggerExit", Play.Trigger(trapped));
         GameObject van = Play.Spawn(game.vehicles[1], carPoint.transform.position);
         for (int i = 0; i < 20; i++) Play.Touch(carPoint, "OnTriggerStay", Play.Trigger(van));
         Assert.Equal(260, game.franklinsCarPoint.franklinPanel.sizeDelta.y);
@@ -122,6 +127,12 @@ public class VehicleTests
         Assert.True(Play.Shown("bombPanel"));
         Host.Run(1.5f);
         Assert.Equal("00:28", Play.Text("bombTimerText"));
+
+        game.ExitVehicle();
+        Host.Run(29);
+        Assert.False(Play.Shown("bombPanel"));
+        Assert.True(van);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
