@@ -25,15 +25,20 @@ public class VehicleCollider : MonoBehaviour {
 		if (col.transform.name == "Money(Clone)") {
 			Debug.Log ("Monies");
 			GameManager.money += col.transform.gameObject.GetComponent<MoneyScript> ().moneyValue;
-			// Saved on every pickup so the total survives between sessions.
+			// Saved on every pickup so the total survives between sessions. Hidden at once, so
+			// the physics steps before the destroy no longer see it.
 			PlayerPrefs.SetInt ("Money", GameManager.money);
+			col.transform.gameObject.SetActive (false);
 			Destroy (col.transform.gameObject);
 		}			
 	}
 
 	private void OnTriggerExit(Collider col){
-		// Any object leaving resets its root to Vehicle, even if it was never a vehicle.
-		col.transform.root.tag = "Vehicle";
-		GameManager.vehicle = null;
+		// Only a vehicle leaving has its root tagged back to Vehicle.
+		if (col.transform.tag == "Vehicle")
+		{
+			col.transform.root.tag = "Vehicle";
+			GameManager.vehicle = null;
+		}
 	}
 }

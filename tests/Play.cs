@@ -65,10 +65,10 @@ static class Play
         return UnityEngine.Object.Instantiate(prefab, position, Quaternion.identity) as GameObject;
     }
 
-    /// <summary>Delivers a trigger contact with the other object's collider, as the engine does.</summary>
+    /// <summary>Delivers a trigger contact with the other object's collider, as the engine does: none with an inactive one.</summary>
     public static void Touch(GameObject target, string message, GameObject other)
     {
-        target.SendMessage(message, other.GetComponent<Collider>());
+        if (other.activeInHierarchy) target.SendMessage(message, other.GetComponent<Collider>());
     }
 
     public static void Hit(GameObject target, GameObject other)

@@ -120,10 +120,14 @@ public class WorldTests
         Play.Touch(holder, "OnTriggerStay", Play.Trigger(near));
         Assert.Equal("Player", near.tag);
         Assert.Same(near, GameManager.vehicle);
+        Play.Touch(holder, "OnTriggerExit", flag);
+        Assert.Equal("EndFlag", flag.tag);
+        Assert.Same(near, GameManager.vehicle);
         Play.Touch(holder, "OnTriggerExit", Play.Trigger(near));
         Assert.Equal("Vehicle", near.tag);
         Assert.Null(GameManager.vehicle);
         GameObject money = Play.Spawn(game.policePrefab.GetComponent<DoneEnemyHealth>().ragdollPrefab.GetComponent<RagdollCharacter>().moneyPrefab, Vector3.zero);
+        Play.Touch(holder, "OnTriggerStay", money);
         Play.Touch(holder, "OnTriggerStay", money);
         Host.Frame();
         Assert.Equal(50, PlayerPrefs.GetInt("Money"));
