@@ -55,6 +55,8 @@ public class CameraShake : MonoBehaviour
         }
         else if (Shaking)
         {
+            transform.position = OriginalPos;
+            transform.rotation = OriginalRot;
             Shaking = false;
         }
         Color hitC2 = hitBorder.color;
@@ -78,10 +80,14 @@ public class CameraShake : MonoBehaviour
     public void HitShake(float shakeAmount)
     {
         // Hits during the shake or its cooldown are ignored, but shoot shakes always restart.
+        // A shake that starts while another runs keeps the first one's resting pose.
         if (hitCoolDown == 0)
         {
-            OriginalPos = transform.position;
-            OriginalRot = transform.rotation;
+            if (!Shaking)
+            {
+                OriginalPos = transform.position;
+                OriginalRot = transform.rotation;
+            }
             hitShakeIntensity = shakeAmount;
             ShakeDecay = 0.02f;
             Shaking = true;
@@ -90,8 +96,11 @@ public class CameraShake : MonoBehaviour
 
     public void ShootShake(float shakeAmount)
     {
-        OriginalPos = transform.position;
-        OriginalRot = transform.rotation;
+        if (!Shaking)
+        {
+            OriginalPos = transform.position;
+            OriginalRot = transform.rotation;
+        }
         shootShakeIntensity = shakeAmount;
         ShakeDecay = 0.02f;
         Shaking = true;

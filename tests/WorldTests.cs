@@ -41,10 +41,14 @@ public class WorldTests
         Assert.Equal(new Vector3(0, 0, 1000), laser.GetComponent<LineRenderer>().positions[1]);
 
         CameraShake shake = Camera.main.GetComponent<CameraShake>();
+        follow.enabled = false;
         Vector3 still = Camera.main.transform.position;
         shake.ShootShake(0.5f);
         Host.Frame();
         Assert.NotEqual(still, Camera.main.transform.position);
+        shake.ShootShake(0.5f);
+        Host.Run(1);
+        Assert.Equal(still, Camera.main.transform.position);
     }
 
     [Fact]
