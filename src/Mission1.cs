@@ -181,9 +181,8 @@ public class Mission1 : MonoBehaviour {
 				missionCompleteHeader.text = "Mission Failed";
 				missionCompleteHeader.color = Color.red;
 			
-				// Unscaled by time since timeScale is 0; Time.deltaTime is also 0 then, so this
-				// fade makes no progress.
-				missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+				// Shown at full alpha, since this branch runs once with timeScale at 0.
+				missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
 				// adRunning is never set true here, so this load is requested on every frame while
 				// failed.
 				if (adRunning == false)
@@ -208,7 +207,7 @@ public class Mission1 : MonoBehaviour {
 				gameOverText1.text = "You died!";
 				gameOverText1.color = Color.red;
 		
-				gameOverPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+				gameOverPanel.GetComponent<CanvasGroup>().alpha = 1;
 			}
 
 
@@ -274,7 +273,7 @@ public class Mission1 : MonoBehaviour {
 				missionCompleteHeader.color = Color.green;
 				missionCompleteText.text = "Mission Time: " + timerFormatted2;
 
-				missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+				missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
 
 			}
 		

@@ -111,7 +111,7 @@ public class Mission2 : MonoBehaviour {
 				missionCompleteHeader.color = Color.green;
 				missionCompleteText.text = "You Lasted: " + timerFormatted2;
 
-				gameOverPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+				gameOverPanel.GetComponent<CanvasGroup>().alpha = 1;
 				// adRunning is never set true here, so the ad is requested on every frame while
 				// dead.
 				if (adRunning == false)

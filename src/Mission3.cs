@@ -113,7 +113,7 @@ public class Mission3 : MonoBehaviour {
 				missionCompleteHeader.color = Color.green;
 				missionCompleteText.text = "You Lasted: " + timerFormatted2;
 
-				gameOverPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+				gameOverPanel.GetComponent<CanvasGroup>().alpha = 1;
 				// adRunning stays false, so a load is requested every frame after death.
 				if (adRunning == false)
 				{

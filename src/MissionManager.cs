@@ -28,7 +28,8 @@ public class MissionManager : MonoBehaviour
         {
             if (mission.name == currentSelectdMission)
             {
-                mission.SetActive(true);                            // Its Start calls StartMission.
+                mission.SetActive(true);                            // Its Start calls StartMission the first time,
+                mission.SendMessage("StartMission");                // and this starts it again after its Reset.
             }
         }
         missionDialog.SetActive(false);

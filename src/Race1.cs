@@ -109,8 +109,8 @@ public class Race1 : MonoBehaviour
                 }
             } else
             {
-                // This branch runs on every frame after finished is set, not once: the best time
-                // is saved and the panel alpha grows by 0.2 per second each frame.
+                // This branch runs once, since it clears missionStarted: the best time is saved
+                // and the panel shown at full alpha.
                 Debug.Log("Race 1 finished");
                 
                 missionStarted = false;
@@ -119,7 +119,7 @@ public class Race1 : MonoBehaviour
                 playerControlsPanel.SetActive(false);
                 vehicleControlsPanel.SetActive(false);
                 missionFinishPanel.SetActive(true);
-                // Half speed rather than a pause, so the deltaTime-driven panel fade keeps moving.
+                // Half speed rather than a pause.
                 Time.timeScale = 0.5f;
                 // The finish trigger can be hit with waypoints still left; only a count of zero or
                 // less counts as a completed race.
@@ -143,12 +143,11 @@ public class Race1 : MonoBehaviour
                     missionCompleteHeader.color = Color.red;
                     missionCompleteText.text = "Did not get all waypoints!"; 
                 }
-                // If the race is failed before any best exists, 10000 s is formatted here and
-                // shows as 46:40, not dashes.
+                // Before any best exists, the 10000 s sentinel shows as dashes, as in Start.
                 TimeSpan bestTimer = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("Race1Best"));
                 string bestTimePlayerPref = string.Format("{0:00}:{1:00}", bestTimer.Minutes, bestTimer.Seconds);
-                endBestTime.text = "Best: " + bestTimePlayerPref;               
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                endBestTime.text = PlayerPrefs.GetFloat("Race1Best") < 9999 ? "Best: " + bestTimePlayerPref : "Best: --:--";               
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
                 if (!adRunning)
                 {
                     Advert();
@@ -167,14 +166,13 @@ public class Race1 : MonoBehaviour
                 missionFinishPanel.SetActive(true);
                 missionCompleteHeader.text = "Time Up. To Slow!";
                 missionCompleteHeader.color = Color.red;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.unscaledDeltaTime;
             }
         }    
     }
 
     /// <summary>
-    /// Stops the race and freezes time; with timeScale at 0 the panel alpha in the failed branch no
-    /// longer grows.
+    /// Stops the race and freezes time; the failed branch fades the panel in unscaled time.
     /// </summary>
     void GameOver()
     {             
@@ -201,11 +199,13 @@ public class Race1 : MonoBehaviour
 
     /// <summary>
     /// Deactivates this race and re-enables its child waypoints so the next run starts with all of
-    /// them. waypointCount and raceTime are reset only in Start.
+    /// them, its countdown, race time and waypoint count as in Start.
     /// </summary>
     public void Reset()
     {
         timer = 15f; //15f;
+        raceTime = 0f;
+        waypointCount = 13;
         missionStarted = false;
         finished = false;
         gameObject.SetActive(false); 

@@ -85,7 +85,6 @@ public class Race2 : MonoBehaviour
                 {
                     PlayerPrefs.SetFloat("Race2Best", timer);
                 }
-                // With timeScale 0, deltaTime is 0 and the alpha increment below adds nothing.
                 Time.timeScale = 0;
                 gamePanel.SetActive(false);
                 missionPanel.SetActive(false);
@@ -101,7 +100,7 @@ public class Race2 : MonoBehaviour
                 missionCompleteHeader.text = "Finished";
                 missionCompleteHeader.color = Color.green;
                 missionCompleteText.text = "Race Time: " + endTime1;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
                 if (!adRunning)
                 {
                     Advert();

@@ -100,8 +100,8 @@ public class Race3 : MonoBehaviour
                 }
             } else
             {
-                // Runs every frame after finish, so the best-time check and formatting repeat.
-                // This is harmless because raceTime no longer changes.
+                // Runs once after finish, since missionStarted is cleared; the panel is shown at
+                // full alpha.
                 Debug.Log("Race 3 finished");                
                 missionStarted = false;
                 gamePanel.SetActive(false);
@@ -109,7 +109,7 @@ public class Race3 : MonoBehaviour
                 playerControlsPanel.SetActive(false);
                 vehicleControlsPanel.SetActive(false);
                 missionFinishPanel.SetActive(true);
-                // Half speed so the deltaTime-based panel fade still moves.
+                // Half speed rather than a pause.
                 Time.timeScale = 0.5f;
                 // Hitting the finish trigger with waypoints left counts as a failed race, and no
                 // best time is saved.
@@ -133,16 +133,16 @@ public class Race3 : MonoBehaviour
                     missionCompleteHeader.color = Color.red;
                     missionCompleteText.text = "Did not get all waypoints!";
                 }
-                // If no best time exists yet, the 10000 s sentinel shows here as 46:40.
+                // If no best time exists yet, the 10000 s sentinel shows as dashes.
                 TimeSpan bestTimer = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("Race3Best"));
                 string bestTimePlayerPref = string.Format("{0:00}:{1:00}", bestTimer.Minutes, bestTimer.Seconds);
-                endBestTime.text = "Best: " + bestTimePlayerPref;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                endBestTime.text = PlayerPrefs.GetFloat("Race3Best") < 9999 ? "Best: " + bestTimePlayerPref : "Best: --:--";
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
             }
         } else
         {
-            // This state is reached after a timeout; the panel fade stalls because GameOver set
-            // timeScale to 0.
+            // This state is reached after a timeout; the panel fades in unscaled time, since
+            // GameOver set timeScale to 0.
             if (finished == false) // Mission failed
             {
                 gamePanel.SetActive(false);
@@ -152,7 +152,7 @@ public class Race3 : MonoBehaviour
                 missionFinishPanel.SetActive(true);
                 missionCompleteHeader.text = "Time Up. To Slow!";
                 missionCompleteHeader.color = Color.red;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.unscaledDeltaTime;
                 // This is the only race failed branch that requests an advert; adRunning limits it
                 // to once.
                 if (!adRunning)
@@ -188,12 +188,14 @@ public class Race3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-enables the child waypoints for the next run. waypointCount and raceTime are restored
-    /// only in Start, and the shared finished flag is cleared here.
+    /// Re-enables the child waypoints for the next run and restores waypointCount and raceTime
+    /// as in Start; the shared finished flag is cleared here.
     /// </summary>
     public void Reset()
     {
         timer = 10;
+        raceTime = 0f;
+        waypointCount = 12;
         missionStarted = false;
         finished = false;
         gameObject.SetActive(false);

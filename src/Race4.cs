@@ -105,7 +105,7 @@ public class Race4 : MonoBehaviour
                 playerControlsPanel.SetActive(false);
                 vehicleControlsPanel.SetActive(false);
                 missionFinishPanel.SetActive(true);
-                // Half speed keeps the deltaTime-driven panel fade moving.
+                // Half speed rather than a pause.
                 Time.timeScale = 0.5f;
                 // All 13 waypoints must have been hit before the finish for the time to count.
                 if (waypointCount <= 0) // All waypoints reached
@@ -128,11 +128,11 @@ public class Race4 : MonoBehaviour
                     missionCompleteHeader.color = Color.red;
                     missionCompleteText.text = "Did not get all waypoints!";
                 }
-                // Before any best exists, the 10000 s sentinel shows here as 46:40.
+                // Before any best exists, the 10000 s sentinel shows as dashes.
                 TimeSpan bestTimer = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("Race4Best"));
                 string bestTimePlayerPref = string.Format("{0:00}:{1:00}", bestTimer.Minutes, bestTimer.Seconds);
-                endBestTime.text = "Best: " + bestTimePlayerPref;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                endBestTime.text = PlayerPrefs.GetFloat("Race4Best") < 9999 ? "Best: " + bestTimePlayerPref : "Best: --:--";
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha = 1;
             }
         } else
         {
@@ -145,7 +145,7 @@ public class Race4 : MonoBehaviour
                 missionFinishPanel.SetActive(true);
                 missionCompleteHeader.text = "Time Up. To Slow!";
                 missionCompleteHeader.color = Color.red;
-                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.deltaTime;
+                missionFinishPanel.GetComponent<CanvasGroup>().alpha += 0.2f * Time.unscaledDeltaTime;
             }
         }
     }
@@ -175,12 +175,13 @@ public class Race4 : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the shared finished flag and restores child waypoints; waypointCount and raceTime are
-    /// reset only in Start.
+    /// Clears the shared finished flag and restores child waypoints, waypointCount and raceTime.
     /// </summary>
     public void Reset()
     {
         timer = 10;
+        raceTime = 0f;
+        waypointCount = 13;
         missionStarted = false;
         finished = false;
         gameObject.SetActive(false);

@@ -139,8 +139,11 @@ public class MissionTests
         Mission3 m3 = Choose("Mission3").GetComponent<Mission3>();
         Assert.Equal("Best: 00:02", Play.Text("bestTime"));
         Host.Run(1);
+        CanvasGroup panel = Scenes.UI<GameObject>("gameOverPanel").GetComponent<CanvasGroup>();
+        panel.alpha = 0;
         m3.player.GetComponent<DonePlayerHealth>().health = -1;
         Host.Frame();
+        Assert.Equal(1, panel.alpha);
         Assert.Equal("You Lasted: 00:01", Play.Text("missionCompleteText"));
         Assert.Equal("Best Time: 00:02", Play.Text("endBestTime"));
         Assert.Equal("Mission Over", Play.Text("missionCompleteHeader"));
@@ -158,15 +161,26 @@ public class MissionTests
         Assert.InRange(Race1.timer, 79.9f, 80);
         Assert.Equal(13, Host.FindAll("WaypointSound(Clone)").Length);
         Host.Run(2);
+        CanvasGroup panel = Scenes.UI<GameObject>("missionFinishPanel").GetComponent<CanvasGroup>();
+        panel.alpha = 0;
         Pass(car, "Race1Finish");
         Host.Frame();
         Assert.Equal("Finished", Play.Text("missionCompleteHeader"));
         Assert.Equal("Race Time: 00:02", Play.Text("missionCompleteText"));
         Assert.Equal("Best: 00:02", Play.Text("endBestTime"));
         Assert.True(Play.Shown("missionFinishPanel"));
+        Assert.Equal(1, panel.alpha);
         race.GetComponent<Race1>().Reset();
         Assert.False(race.activeSelf);
         Assert.True(race.transform.FindChild("Race1Waypoint0").gameObject.activeSelf && race.transform.FindChild("Race1Finish").gameObject.activeSelf);
+
+        Choose("Race1");
+        Assert.Equal(13, Race1.waypointCount);
+        Assert.InRange(race.GetComponent<Race1>().raceTime, 0, 0.1f);
+        panel.alpha = 0;
+        Host.Run(30 + 5);
+        Assert.Equal("Time Up. To Slow!", Play.Text("missionCompleteHeader"));
+        Assert.Equal(1, panel.alpha, 1);
     }
 
     [Fact]
@@ -174,26 +188,36 @@ public class MissionTests
     {
         GameObject car = Drive();
         PlayerPrefs.SetFloat("Race3Best", 30);
-        Choose("Race3");
+        Race3 race3 = Choose("Race3").GetComponent<Race3>();
         Pass(car, "Race3Waypoint0");
+        Host.Run(1);
         Pass(car, "Race3Finish");
         Host.Frame();
         Assert.Equal("Failed Race", Play.Text("missionCompleteHeader"));
         Assert.Equal("Did not get all waypoints!", Play.Text("missionCompleteText"));
         Assert.Equal("Best: 00:30", Play.Text("endBestTime"));
         Assert.Equal(30, PlayerPrefs.GetFloat("Race3Best"));
+        race3.Reset();
+        Choose("Race3");
+        Assert.Equal(12, Race3.waypointCount);
+        Assert.InRange(race3.raceTime, 0, 0.1f);
 
         car = Drive();
         int ads = Play.Ads;
-        Choose("Race4");
+        Race4 race4 = Choose("Race4").GetComponent<Race4>();
         Assert.Equal("Street Race 4", Play.Text("missionHeader"));
-        Host.Run(9.9f);
+        Pass(car, "Race4Waypoint0");
+        Host.Run(14.9f);
         Assert.Equal(1, Time.timeScale);
         Host.Run(0.2f);
         Assert.Equal("00:00", Play.Text("time"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("Time Up. To Slow!", Play.Text("missionCompleteHeader"));
         Assert.Equal(ads + 1, Play.Ads);
+        race4.Reset();
+        Choose("Race4");
+        Assert.Equal(13, Race4.waypointCount);
+        Assert.InRange(race4.raceTime, 0, 0.1f);
     }
 
     [Fact]

@@ -11,6 +11,8 @@ namespace UnityEngine
         public static float timeScale = 1;
         /// <summary>0.02 inside FixedUpdate, the frame's scaled time in Update.</summary>
         public static float deltaTime { get; internal set; }
+        /// <summary>The frame's real time, whatever the timeScale.</summary>
+        public static float unscaledDeltaTime { get; internal set; }
         internal static double scaledTime;
     }
 
