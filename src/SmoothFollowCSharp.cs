@@ -114,9 +114,7 @@ public class SmoothFollowCSharp : MonoBehaviour {
 
 		// Always look at the target
 		Vector3 targetPosition = target.position;
-		Vector3 newTargetPosition = targetPosition;
-		newTargetPosition.y = heightOffset;
-		targetPosition = newTargetPosition;
+		targetPosition.y = heightOffset;
 		transform.LookAt (target);
 	}
 
